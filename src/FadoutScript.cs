@@ -1,0 +1,48 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.UI;
+public class FadoutScript : MonoBehaviour {
+  
+    public GameObject myTexture;
+	void Start () {
+      
+	}
+    /// <summary>
+    /// The fade targets the Image on myTexture rather than this object. Alpha is reset on each
+    /// enable and rises in 0.1 steps every 0.05 seconds after 0.1 seconds.
+    /// </summary>
+    void OnEnable()
+    {
+        Color c = myTexture.GetComponent<Image>().color;
+        c.a = 0f;
+        myTexture.GetComponent<Image>().color = c;
+        Invoke("SS",0.1f);
+    }
+
+    IEnumerator Fade()
+    {
+        for (float i = 0; i <= 1; i += 0.1f)
+        {
+            Color c = myTexture.GetComponent<Image>().color;
+            c.a = i;
+             myTexture.GetComponent<Image>().color = c;
+            yield return new WaitForSeconds(.05f);
+        }
+    }
+    void SS()
+    {
+        StartCoroutine(Fade());
+    }
+	// Update is called once per frame
+	void Update () {
+        
+	}
+    /// <summary>
+    /// Enabling the object again restarts the fade from zero.
+    /// </summary>
+    public void DisableMee()
+    {
+        gameObject.SetActive(false);
+    }
+   
+}
