@@ -31,6 +31,7 @@ public class Status_FlyingZombie : MonoBehaviour {
 	void Start () {
 		levelHandlerObj = GameObject.Find("LevelHandler");
 		scoreObj = levelHandlerObj.GetComponent<ScoreScript>();
+		soundObj = levelHandlerObj.GetComponent<SoundPlayerScript>();
         anim = rootObject.GetComponent<Animator>();
 		// The agent is fetched only for Attach. The Dead paths touch it only in that case.
 		if(type==Navmeshh.Attach)
