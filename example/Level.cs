@@ -64,7 +64,7 @@ public static class Level
 		var btnFire = Make("Fire", hud, false);
 		var bulletImage = Make("Bullets", hud).AddComponent<Image>();
 		var healthBar = Make("Health", hud).AddComponent<Image>();
-		var filler = Make("NitroFiller", hud, false);
+		var filler = Make("NitroFiller", canvas, false);
 		var nitroSpeed = filler.AddComponent<NitroSpeed>();
 		nitroSpeed.nitroBg = filler;
 		nitroSpeed.nitroFiller = filler.AddComponent<Image>();
