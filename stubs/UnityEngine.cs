@@ -194,7 +194,6 @@ namespace UnityEngine
     {
         internal static double now;
         public static float timeScale = 1;
-        public static float time => (float)now;
         public static float deltaTime => Host.frame * timeScale;
     }
 
