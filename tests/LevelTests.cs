@@ -314,16 +314,16 @@ public class LevelTests
 		Assert.Equal(100, PlayerPrefs.GetInt("MyTotalScore", 0));
 
 		Load();
-		Car.transform.rotation = new Quaternion(0, 0, Mathf(72 / 2f), Mathf(72 / 2f, true));
+		Car.transform.rotation = AboutZ(72);
 		Host.Step();
 		Assert.False(Score.isMissionFailed);
-		Car.transform.rotation = new Quaternion(0, 0, Mathf(71 / 2f), Mathf(71 / 2f, true));
+		Car.transform.rotation = AboutZ(71);
 		Host.Step();
 		Assert.True(Score.isMissionFailed);
 		Assert.Equal(0, Car.GetComponent<VehicleControl>().accel);
 	}
 
-	static float Mathf(float degrees, bool cosine = false) => (float)(cosine ? System.Math.Cos(degrees * System.Math.PI / 180) : System.Math.Sin(degrees * System.Math.PI / 180));
+	static Quaternion AboutZ(double degrees) => new Quaternion(0, 0, (float)System.Math.Sin(degrees * System.Math.PI / 360), (float)System.Math.Cos(degrees * System.Math.PI / 360));
 
 	[Fact]
 	public void FlyingZombieCreatorSpawnsOnceWithinFlyingDistance()
