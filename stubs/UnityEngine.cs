@@ -96,7 +96,7 @@ namespace UnityEngine
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
         public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
 
-        static IEnumerable<GameObject> Active => all.Where(g => !g.destroyed && g.activeInHierarchy);
+        internal static IEnumerable<GameObject> Active => all.Where(g => !g.destroyed && g.activeInHierarchy);
         public static GameObject Find(string name) => Active.FirstOrDefault(g => g.name == name);
         public static GameObject FindGameObjectWithTag(string tag) => Active.FirstOrDefault(g => g.tag == tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) => Active.Where(g => g.tag == tag).ToArray();
@@ -235,21 +235,23 @@ namespace UnityEngine
             }
             Each("Update");
             Time.now += Time.deltaTime;
-            foreach (var t in timers.Where(t => t.due <= Time.now + 1e-6).ToList())
+            foreach (var t in timers.Where(t => Due(t.due)).ToList())
             {
                 if (!timers.Remove(t) || t.owner.destroyed) continue;
                 if (t.repeat > 0) timers.Add((t.owner, t.method, t.due + t.repeat, t.repeat));
                 Call(t.owner, t.method);
             }
             foreach (var r in routines.ToList())
-                if (r.wake <= Time.now + 1e-6 && (r.owner.destroyed || !Resume(r))) routines.Remove(r);
-            foreach (var d in destroys.Where(d => d.due <= Time.now + 1e-6).ToList())
+                if (Due(r.wake) && (r.owner.destroyed || !Resume(r))) routines.Remove(r);
+            foreach (var d in destroys.Where(d => Due(d.due)).ToList())
             {
                 destroys.Remove(d);
                 Remove((d.obj as Component)?.gameObject ?? d.obj as GameObject);
             }
             down.Clear();
         }
+
+        static bool Due(double at) => at <= Time.now + 1e-6;
 
         internal static bool Resume(Routine r)
         {

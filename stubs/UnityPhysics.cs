@@ -36,7 +36,7 @@ namespace UnityEngine
     {
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        static IEnumerable<Collider> Colliders => GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>());
+        static IEnumerable<Collider> Colliders => GameObject.Active.SelectMany(g => g.components.OfType<Collider>());
 
         /// <summary>The nearest collider along the ray, leaving out those the origin lies inside.</summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance)
@@ -47,7 +47,7 @@ namespace UnityEngine
             foreach (var c in Colliders)
             {
                 var oc = origin - c.transform.position;
-                float b = Dot(oc, d), cc = Dot(oc, oc) - c.radius * c.radius, disc = b * b - cc;
+                float b = System.Numerics.Vector3.Dot(oc.N, d.N), cc = oc.N.LengthSquared() - c.radius * c.radius, disc = b * b - cc;
                 if (cc < 0 || disc < 0) continue;
                 float t = -b - MathF.Sqrt(disc);
                 if (t < 0 || t > best) continue;
@@ -57,12 +57,10 @@ namespace UnityEngine
             return hit.collider != null;
         }
 
-        static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
-
         /// <summary>One fixed step: bodies turn, and colliders that begin to overlap are told.</summary>
         internal static void Step()
         {
-            foreach (var body in GameObject.all.SelectMany(g => g.components.OfType<Rigidbody>()).ToArray())
+            foreach (var body in GameObject.Active.SelectMany(g => g.components.OfType<Rigidbody>()).ToArray())
             {
                 var w = body.angularVelocity;
                 if (w.magnitude > 0)
