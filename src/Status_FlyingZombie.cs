@@ -117,7 +117,8 @@ public class Status_FlyingZombie : MonoBehaviour {
 
         print("Head");
 		soundObj.PlayEnemyDeathSound();
-		transform.root.gameObject.tag = "Untagged";
+		scoreObj.noOfZombiesKilled += 1;
+		rootObject.tag = "Untagged";
 		
 	
 
@@ -131,7 +132,7 @@ public class Status_FlyingZombie : MonoBehaviour {
 			
 		}
 
-        Destroy(transform.root.gameObject, 4);
+        Destroy(rootObject.gameObject, 4);
         
    
 

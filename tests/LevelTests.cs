@@ -186,11 +186,18 @@ public class LevelTests
 		Host.Step();
 		status.ApplyDamageWithHeadShot(100, new Vector3(), 0);
 		Assert.Equal("Untagged", zombie.tag);
-		Assert.Equal(1, Score.noOfZombiesKilled);
+		Assert.Equal(2, Score.noOfZombiesKilled);
 		Host.Run(3.9f);
 		Assert.True(zombie);
 		Host.Run(0.2f);
 		Assert.False(zombie);
+
+		// A headshot on a zombie riding the car kills the zombie, not the car it is parented to.
+		zombie = AttachFlyingZombie();
+		GameObject.Find("FlyingZombieBody").GetComponent<Status_FlyingZombie>().ApplyDamageWithHeadShot(100, new Vector3(), 0);
+		Host.Run(4.1f);
+		Assert.False(zombie);
+		Assert.True(Car && Car.tag == "Car");
 	}
 
 	[Fact]
