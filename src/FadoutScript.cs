@@ -21,10 +21,10 @@ public class FadoutScript : MonoBehaviour {
 
     IEnumerator Fade()
     {
-        for (float i = 0; i <= 1; i += 0.1f)
+        for (int i = 0; i <= 10; i++)
         {
             Color c = myTexture.GetComponent<Image>().color;
-            c.a = i;
+            c.a = i / 10f;
              myTexture.GetComponent<Image>().color = c;
             yield return new WaitForSeconds(.05f);
         }
