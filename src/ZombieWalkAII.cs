@@ -57,9 +57,13 @@ public class ZombieWalkAII : MonoBehaviour {
         // Matching height keeps the chase level.
         targetPosition.y = transform.position.y;
 
+        // At the target point there is no direction to look in, so the zombie keeps its heading.
+        if (targetPosition != transform.position)
+        {
         Quaternion targetRotation = Quaternion.LookRotation((targetPosition - transform.position).normalized);
 
         transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, Time.deltaTime * 5);
+        }
         transform.position = Vector3.MoveTowards(transform.position, targetPosition, Time.deltaTime * Speed);
 	}
 }

@@ -18,6 +18,9 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) => V(a.N - b.N);
         public static Vector3 operator *(Vector3 a, float d) => V(a.N * d);
         public static Vector3 operator *(float d, Vector3 a) => V(a.N * d);
+        /// <summary>Equal within the length below which a difference has no direction.</summary>
+        public static bool operator ==(Vector3 a, Vector3 b) => (a - b).magnitude <= 1e-5f;
+        public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 
         internal float magnitude => N.Length();
         public Vector3 normalized => magnitude > 1e-5f ? V(Num.Vector3.Normalize(N)) : new Vector3();
