@@ -41,7 +41,7 @@ public class AddTorqueToCar : MonoBehaviour {
             }
         }
 	}
-    void SS()
+    void ToggleTorque()
     {
         isTorqueAdd = !isTorqueAdd;
       

@@ -16,7 +16,7 @@ public class FadoutScript : MonoBehaviour {
         Color c = myTexture.GetComponent<Image>().color;
         c.a = 0f;
         myTexture.GetComponent<Image>().color = c;
-        Invoke("SS",0.1f);
+        Invoke("StartFade",0.1f);
     }
 
     IEnumerator Fade()
@@ -29,7 +29,7 @@ public class FadoutScript : MonoBehaviour {
             yield return new WaitForSeconds(.05f);
         }
     }
-    void SS()
+    void StartFade()
     {
         StartCoroutine(Fade());
     }

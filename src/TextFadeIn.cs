@@ -16,7 +16,7 @@ public class TextFadeIn : MonoBehaviour {
         Color c = GetComponent<Text>().color;
         c.a = 0f;
         GetComponent<Text>().color = c;
-      Invoke("SS",1f);
+      Invoke("StartFade",1f);
     }
 
     IEnumerator Fade()
@@ -29,7 +29,7 @@ public class TextFadeIn : MonoBehaviour {
             yield return new WaitForSeconds(.05f);
         }
     }
-    void SS()
+    void StartFade()
     {
         StartCoroutine(Fade());
     }
