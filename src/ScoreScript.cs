@@ -67,7 +67,7 @@ public class ScoreScript : MonoBehaviour {
 			//Show Background
 			backgroundImage.SetActive(true);
 			HudPanell.SetActive(false);
-			HidingGunMethod ();
+			ShowScore ();
             //Unlock Next level
             UnlockNextLevel();
             Invoke ("MissionCompletedMethod",0.3f);
@@ -77,14 +77,14 @@ public class ScoreScript : MonoBehaviour {
 		{
 			backgroundImage.SetActive(true);
 			HudPanell.SetActive(false);
-			HidingGunMethod ();
+			ShowScore ();
 			Invoke ("FailedMthod",0.3f);
 			CancelInvoke("GameStatusChecker");
 		}
 		
 	}
 
-	void HidingGunMethod ()
+	void ShowScore ()
 	{
 
 		scorePanell.SetActive (true);
