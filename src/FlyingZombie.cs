@@ -32,8 +32,6 @@ public class FlyingZombie : MonoBehaviour
 	    Vector3 rayCastDirection = playerTarget.transform.position - transform.position;
         transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(playerTarget.transform.position - transform.position), Time.deltaTime * 0.2f);
 
-        float angleBetweenTwo = Vector3.Angle(transform.forward, playerTarget.transform.position - transform.position);
-        
         RaycastHit hit;
         // Nothing moves toward the target unless it lies within 20 units along the ray.
         if (Physics.Raycast(transform.position, rayCastDirection, out hit, 20f))

@@ -50,7 +50,6 @@ public class PlayerHealth : MonoBehaviour {
 			if(healthValue<1)
 			{
 				healthValue=healthValue+0.01f;
-				float val = healthBar.fillAmount;
 				healthBar.fillAmount=healthValue;
 			}
 			else
@@ -83,7 +82,6 @@ public class PlayerHealth : MonoBehaviour {
 	{
 	
 		healthValue = healthValue - v;
-		float val = healthBar.fillAmount;
 		print ("current health" + healthValue);
 		if (healthValue > 0) {
 

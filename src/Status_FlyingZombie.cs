@@ -73,7 +73,6 @@ public class Status_FlyingZombie : MonoBehaviour {
 		
 
 		hp-=damage;
-        float hpp = hp / 100f / 3f;
 		velositydamage = velosity;
 		
 	  if(hp<=0)

@@ -34,13 +34,6 @@ namespace UnityEngine
             return d.magnitude <= maxDistanceDelta ? target : current + d.normalized * maxDistanceDelta;
         }
 
-        /// <summary>The angle in degrees between two directions.</summary>
-        public static float Angle(Vector3 from, Vector3 to)
-        {
-            float m = from.magnitude * to.magnitude;
-            return m < 1e-10f ? 0 : MathF.Acos(Math.Clamp(Num.Vector3.Dot(from.N, to.N) / m, -1, 1)) * 180 / MathF.PI;
-        }
-
         public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
     }
 
