@@ -50,8 +50,8 @@ public class AddTorqueToCar : MonoBehaviour {
     {
         // The integer Range excludes its upper bound, so this yields 2 or 3, an even chance of
         // either sign.
-        int val1 = Random.Range(2, 4);
-        if (val1 == 3)
+        int coinToss = Random.Range(2, 4);
+        if (coinToss == 3)
             val = -1f;
         else val = 1f;
     }

@@ -159,10 +159,10 @@ public class LevelHandler : MonoBehaviour {
 
 		// Cleared so the next level does not inherit this level's nitro button.
 		CanvasHandlerr.isNitroBtnClicked = false;
-		int a = PlayerPrefs.GetInt ("SelectedLevel",1);
-		a = a + 1;
-		print ("Curren Level" + a);
-		PlayerPrefs.SetInt ("SelectedLevel", a);
+		int levelNumber = PlayerPrefs.GetInt ("SelectedLevel",1);
+		levelNumber = levelNumber + 1;
+		print ("Curren Level" + levelNumber);
+		PlayerPrefs.SetInt ("SelectedLevel", levelNumber);
 
 		// The same scene is reloaded, and the new level number is picked up from SelectedLevel
 		// when it loads.

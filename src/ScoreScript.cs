@@ -132,11 +132,11 @@ public class ScoreScript : MonoBehaviour {
         
         currentLevelNumber = PlayerPrefs.GetInt("SelectedLevel", 1);
 
-        int x = PlayerPrefs.GetInt("NoOfLevelsCleared", 0);
-        print ("No of Cleared Leves" + x);
+        int noOfLevelsCleared = PlayerPrefs.GetInt("NoOfLevelsCleared", 0);
+        print ("No of Cleared Leves" + noOfLevelsCleared);
         print ("Current level is" + currentLevelNumber);
         // NoOfLevelsCleared only ever rises, so replaying an earlier level leaves it unchanged.
-        if (x <= currentLevelNumber)
+        if (noOfLevelsCleared <= currentLevelNumber)
         {
             PlayerPrefs.SetInt("NoOfLevelsCleared", currentLevelNumber);
         }

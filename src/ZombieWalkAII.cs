@@ -7,7 +7,7 @@ public class ZombieWalkAII : MonoBehaviour {
     GameObject carObj;
     float timer;
     bool isMiniDistanceFound;
-    float d;
+    float distanceToCar;
 
     public Vector3 targetPosition;
     public int timethink = 0;
@@ -23,9 +23,9 @@ public class ZombieWalkAII : MonoBehaviour {
         // below repeats every frame afterward.
         if (!isMiniDistanceFound)
         {
-            d = Vector3.Distance(transform.position, carObj.transform.position);
+            distanceToCar = Vector3.Distance(transform.position, carObj.transform.position);
         }
-        if(d<=15f)
+        if(distanceToCar<=15f)
         {
            // Both names must match MonoBehaviours on this object, or the cast yields null and this
            // throws.
