@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each job of the level, through the example's level scene: loaded, driven by frames, keys and the
+/// The level's play, through the example's level scene: loaded, driven by frames, keys and the
 /// LevelHandler calls its buttons make.
 /// </summary>
 public class LevelTests
